@@ -35,6 +35,10 @@ public class LookAT : MonoBehaviour {
         Invoke ("Blink", Random.Range (1.5f, 3.5f));
     }
 
+    void LookAtSwitch () {
+        lookAt = !lookAt;
+    }
+
     void Update () {
         Rotate ();
     }

@@ -39,6 +39,16 @@ public class LookATTests {
     }
 
     [Fact]
+    public void LookSwitchesBetweenTheOtherGlassAndUp () {
+        Engine.Run (4.6f);
+        Assert.True (male.lookAt);
+        Assert.Equal ("0 (0.00, 0.05, 0.00)", $"{Eye (male)} {Pupil (male).position}");
+        for (int frames = 0; male.lookAt && frames < 225; frames++) Engine.Run (Engine.frame);
+        Engine.Run (Engine.frame);
+        Assert.Equal (45, Eye (male), 0.01);
+    }
+
+    [Fact]
     public void LookStraightComesBeforeLookDown () {
         Engine.Run (Engine.frame);
         male.lookDown = true;
