@@ -5,7 +5,7 @@ using Xunit;
 [assembly: CollectionBehavior (DisableTestParallelization = true)]
 
 public class LookATTests {
-    static LookAT male, female;
+    LookAT male, female;
 
     public LookATTests () {
         Engine.Reset ();
