@@ -61,8 +61,8 @@ public class LookAT : MonoBehaviour {
                 transform.GetChild (0).eulerAngles = Vector3.zero;
                 transform.GetChild (1).eulerAngles = Vector3.zero;
                 transform.GetChild (3).localEulerAngles = Vector3.zero;
-                transform.GetChild (0).GetChild (0).localPosition = new Vector3 (0, 0, 0);
-                transform.GetChild (1).GetChild (0).localPosition = new Vector3 (0, 0, 0);
+                transform.GetChild (0).GetChild (0).localPosition = Vector3.zero;
+                transform.GetChild (1).GetChild (0).localPosition = Vector3.zero;
             } else if (lookDown) {
                 transform.GetChild (0).eulerAngles = Vector3.zero;
                 transform.GetChild (1).eulerAngles = Vector3.zero;
@@ -101,8 +101,8 @@ public class LookAT : MonoBehaviour {
                 transform.GetChild (0).eulerAngles = Vector3.zero;
                 transform.GetChild (1).eulerAngles = Vector3.zero;
                 transform.GetChild (3).localEulerAngles = Vector3.zero;
-                transform.GetChild (0).GetChild (0).localPosition = new Vector3 (0, 0, 0);
-                transform.GetChild (1).GetChild (0).localPosition = new Vector3 (0, 0, 0);
+                transform.GetChild (0).GetChild (0).localPosition = Vector3.zero;
+                transform.GetChild (1).GetChild (0).localPosition = Vector3.zero;
             } else if (lookDown) {
                 transform.GetChild (0).eulerAngles = Vector3.zero;
                 transform.GetChild (1).eulerAngles = Vector3.zero;
